@@ -15,7 +15,6 @@ namespace UnityEngine
 
 	public struct AnimatorClipInfo
 	{
-		public float weight { get; internal set; }
 	}
 
 	public class Animator : Behaviour
@@ -54,7 +53,7 @@ namespace UnityEngine
 
 		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
 		{
-			return new[] { new AnimatorClipInfo { weight = 1f } };
+			return new AnimatorClipInfo[1];
 		}
 	}
 }
