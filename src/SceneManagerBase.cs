@@ -84,6 +84,7 @@ public abstract class SceneManagerBase : MonoBehaviour
         if (AppStatus.SceneId == AppStatus.LevelsEnum.Main && AppStatus.SubSceneId == AppStatus.SubSceneEnum.Home)
         {
             Application.Quit();
+            return;
         }
 
         AppStatus.SubSceneId = AppStatus.SubSceneEnum.Home;

@@ -188,8 +188,8 @@ namespace Pridarix
 		/// </remarks>
 		public float Integrate()
 		{
-			// A null useFixedUpdate reads Time.fixedTime, the same as true.
-			float time = (useFixedUpdate ?? true) ? Time.fixedTime : Time.time;
+			// A null useFixedUpdate reads Time.time, the same as false.
+			float time = (useFixedUpdate ?? false) ? Time.fixedTime : Time.time;
 			return Integrate(null, time);
 		}
 
@@ -453,6 +453,7 @@ namespace Pridarix
 			// This polynomial approximates exp(-num2), giving the per-call decay of the critically
 			// damped step.
 			float num3 = 1F / (1F + num2 + 0.48F * num2 * num2 + 0.235F * num2 * num2 * num2);
+			float originalTarget = target;
 			float num4 = current - target;
 			float num5 = maxSpeed * smoothTime;
 			// Limiting the distance caps the implied speed at maxSpeed.
@@ -463,10 +464,10 @@ namespace Pridarix
 			float num7 = target + (num4 + num6) * num3;
 			// If the step crosses the target, it lands on the target and the velocity drops to
 			// zero.
-			if (((double)target - (double)current > 0.0) == ((double)num7 > (double)target))
+			if (((double)originalTarget - (double)current > 0.0) == ((double)num7 > (double)originalTarget))
 			{
-				num7 = target;
-				currentVelocity = (num7 - target) / deltaTime;
+				num7 = originalTarget;
+				currentVelocity = (num7 - originalTarget) / deltaTime;
 			}
 			return num7;
 		}

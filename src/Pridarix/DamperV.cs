@@ -110,7 +110,7 @@ namespace Pridarix
 		{
 			// This is not an override. Calls through a Damper reference run the float Integrate on
 			// the hidden base state.
-			float time = (useFixedUpdate ?? true) ? Time.fixedTime : Time.time;
+			float time = (useFixedUpdate ?? false) ? Time.fixedTime : Time.time;
 			return Integrate(null, time);
 		}
 

@@ -1,20 +1,29 @@
 using System.Threading;
 using System.Collections;
+using System.Runtime.ExceptionServices;
 
 namespace Pridarix
 {
 	public class ThreadedAction
 	{
 		private bool _isDone = false;
+		private ExceptionDispatchInfo _error;
 
 		public ThreadedAction(System.Action action)
 		{
 			var thread = new Thread(delegate()
 			{
-				if (action != null)
-					action();
-				// This is set even for a null action. If the action throws, it is never set, and
-				// WaitForComplete never ends.
+				try
+				{
+					if (action != null)
+						action();
+				}
+				catch (System.Exception e)
+				{
+					_error = ExceptionDispatchInfo.Capture(e);
+				}
+				// This is set even for a null action, or one that throws: WaitForComplete then
+				// ends by throwing the action's exception.
 				_isDone = true;
 			});
 			thread.Start();
@@ -27,6 +36,8 @@ namespace Pridarix
 			{
 				yield return null;
 			}
+			if (_error != null)
+				_error.Throw();
 		}
 	}
 }

@@ -47,15 +47,16 @@ public class DamperTests
 	[Fact]
 	public void IntegrateWithoutArgumentsReadsFrameOrFixedTime()
 	{
-		var damper = new Damper(0.4f) { useFixedUpdate = false };
+		var damper = new Damper(0.4f) { useFixedUpdate = true };
 		Time.time = 2f;
 		Time.fixedTime = 5f;
 		damper.Integrate();
-		Assert.Equal(2f, damper.IntegrationTime);
+		Assert.Equal(5f, damper.IntegrationTime);
 
 		damper.useFixedUpdate = null;
+		Time.time = 6f;
 		damper.Integrate();
-		Assert.Equal(5f, damper.IntegrationTime);
+		Assert.Equal(6f, damper.IntegrationTime);
 	}
 
 	[Fact]

@@ -65,13 +65,20 @@ public class PridarixTests
 	public void WaitForCompleteEndsOnceTheActionRan()
 	{
 		bool ran = false;
-		var wait = new ThreadedAction(() => { Thread.Sleep(50); ran = true; }).WaitForComplete();
+		RunToEnd(new ThreadedAction(() => { Thread.Sleep(50); ran = true; }).WaitForComplete());
+		Assert.True(ran);
+
+		var failing = new ThreadedAction(() => { throw new System.InvalidOperationException("failed"); }).WaitForComplete();
+		Assert.Equal("failed", Assert.Throws<System.InvalidOperationException>(() => RunToEnd(failing)).Message);
+	}
+
+	static void RunToEnd(System.Collections.IEnumerator wait)
+	{
 		for (int frames = 0; wait.MoveNext(); frames++)
 		{
 			Assert.True(frames < 10000);
 			Thread.Sleep(1);
 		}
-		Assert.True(ran);
 	}
 
 	[Fact]

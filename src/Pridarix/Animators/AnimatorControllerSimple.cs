@@ -61,7 +61,7 @@ namespace Pridarix.Animators
 					this.timeEnd = temp;
 				}
 				
-				if(info.normalizedTime != this.timeStart)
+				if(info.normalizedTime != this.timeStart / animationLength)
 				{
 					animator.Play(nameHash, currentLayer, this.timeStart / animationLength);
 					animator.Update(0);
@@ -69,10 +69,8 @@ namespace Pridarix.Animators
 				}
 
 				isLoop = info.loop;
-				lastTime = currentTime;
+				lastTime = currentTime * animationLength;
 				
-				// This replaces the clamped, swapped end with the requested value.
-				this.timeEnd = (timeEnd.HasValue ? timeEnd.Value : animationLength);
 				Initialized = true;
 
 				Debug.Log(Utility.FormatString("AnimatorControllerSimple: obj={0} anim={1} layers={2} length={3} start={4} end={5}", 
