@@ -245,7 +245,7 @@ namespace Pridarix
 			{
 				// First call: Value jumps to Force (0 if null) with zero derivatives and no
 				// integration.
-				return Reset(time, Force, Force, (float?)null, (float?)null);
+				return Reset(time, Force, Force, null, null);
 			}
 
 			// Integration skips
@@ -272,7 +272,7 @@ namespace Pridarix
 			{
 				// An elapsed time of 4.5 × TimeStepMin or more (≈0.58 s at decayTime 0.4) snaps to
 				// the target instead of integrating.
-				return Reset(time, Force, Force, (float?)null, (float?)null);
+				return Reset(time, Force, Force, null, null);
 			}
 
 			// Do the integration normally
@@ -446,30 +446,30 @@ namespace Pridarix
 		/// <param name="deltaTime">The time since the last call to this function.</param>
 		public static float UnitySmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
 		{
-			// The floor keeps num1 finite.
+			// The floor keeps omega finite.
 			smoothTime = Mathf.Max(0.0001F, smoothTime);
-			float num1 = 2F / smoothTime;
-			float num2 = num1 * deltaTime;
-			// This polynomial approximates exp(-num2), giving the per-call decay of the critically
-			// damped step.
-			float num3 = 1F / (1F + num2 + 0.48F * num2 * num2 + 0.235F * num2 * num2 * num2);
+			float omega = 2F / smoothTime;
+			float omegaDelta = omega * deltaTime;
+			// This polynomial approximates exp(-omegaDelta), giving the per-call decay of the
+			// critically damped step.
+			float decay = 1F / (1F + omegaDelta + 0.48F * omegaDelta * omegaDelta + 0.235F * omegaDelta * omegaDelta * omegaDelta);
 			float originalTarget = target;
-			float num4 = current - target;
-			float num5 = maxSpeed * smoothTime;
+			float change = current - target;
+			float maxChange = maxSpeed * smoothTime;
 			// Limiting the distance caps the implied speed at maxSpeed.
-			num4 = Mathf.Clamp(num4, -num5, num5);
-			target = current - num4;
-			float num6 = (currentVelocity + num1 * num4) * deltaTime;
-			currentVelocity = (currentVelocity - num1 * num6) * num3;
-			float num7 = target + (num4 + num6) * num3;
+			change = Mathf.Clamp(change, -maxChange, maxChange);
+			target = current - change;
+			float velocityStep = (currentVelocity + omega * change) * deltaTime;
+			currentVelocity = (currentVelocity - omega * velocityStep) * decay;
+			float output = target + (change + velocityStep) * decay;
 			// If the step crosses the target, it lands on the target and the velocity drops to
 			// zero.
-			if (((double)originalTarget - (double)current > 0.0) == ((double)num7 > (double)originalTarget))
+			if ((originalTarget - current > 0f) == (output > originalTarget))
 			{
-				num7 = originalTarget;
-				currentVelocity = (num7 - originalTarget) / deltaTime;
+				output = originalTarget;
+				currentVelocity = (output - originalTarget) / deltaTime;
 			}
-			return num7;
+			return output;
 		}
 		
 		#endregion

@@ -157,7 +157,7 @@ namespace Pridarix
 			{
 				// First call: Value jumps to Force, or zero if it is null, and no integration
 				// happens.
-				return Reset(time, Force, Force, (Vector3?)null, (Vector3?)null);
+				return Reset(time, Force, Force, null, null);
 			}
 
 			// Integration skips
@@ -180,7 +180,7 @@ namespace Pridarix
 			if (steps >= _maxSteps)
 			{
 				// An elapsed time of 4.5 steps or more snaps to the target.
-				return Reset(time, Force, Force, (Vector3?)null, (Vector3?)null);
+				return Reset(time, Force, Force, null, null);
 			}
 
 			// Do the integration normally
