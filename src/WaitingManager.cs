@@ -41,22 +41,22 @@ public class WaitingManager : MonoBehaviour
 
             var cutCorrection = RefHRatioScreen / ((float)Screen.height / (float)Screen.width);
 
-            const float W = 2048.0f, S = 1536.0f; // dimensioni di half screen iPad (ref. multiplo di 1024 per font reso ottimale grafica evitando pixelatura)
+            const float W = 2048.0f, H = 1536.0f; // dimensioni di half screen iPad (ref. multiplo di 1024 per font reso ottimale grafica evitando pixelatura)
             // The GUI is laid out on a virtual canvas 2048 wide and 2048 × height/width tall, so
             // sx and sy come out equal. For 1920x1080: sH = 1152, sx = sy = 0.9375.
-            var sH = S / cutCorrection;
+            var sH = H / cutCorrection;
             var sx = Screen.width / W;
             var sy = Screen.height / sH;
             
-            Vector3 sczl = new Vector3(sx, sy, 1);
-            GUI.matrix = Matrix4x4.Scale(sczl);
+            Vector3 scale = new Vector3(sx, sy, 1);
+            GUI.matrix = Matrix4x4.Scale(scale);
 
             // side of square buffer
-            var sku = PercentualSideOfScreen * W;
+            var boxWidth = PercentualSideOfScreen * W;
             // The box is half as tall as it is wide. With 0.25 it is 512x256, at (768, 448) on the
             // 1152-high canvas.
-            var skv = sku * 0.5f;
-            GUILayout.BeginArea(new Rect((W - sku) / 2.0f, (sH - skv) / 2.0f, sku,  skv), styleWaitingArea);
+            var boxHeight = boxWidth * 0.5f;
+            GUILayout.BeginArea(new Rect((W - boxWidth) / 2.0f, (sH - boxHeight) / 2.0f, boxWidth,  boxHeight), styleWaitingArea);
 
             GUILayout.Label(textLoading, styleWaitingArea, GUILayout.ExpandHeight(true), GUILayout.ExpandWidth(true)); 
 
